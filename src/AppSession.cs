@@ -9,7 +9,11 @@ namespace Obsalin
         public string Name { get; set; }
         public string LastProcess { get; set; }
         public string SearchKeyword { get; set; }
-        public string Category { get; set; }
+        public int Category { get; set; }
+        public int Peringkat { get; set; }
+        public List<string> SelectedKeywords { get; set; }
+        public List<string> SelectedCountries { get; set; }
+        public List<string> SelectedTargetScrapes { get; set; }
         public int TargetLimit { get; set; }
         public bool IsDebug { get; set; }
         public bool IsLoadImage { get; set; }
@@ -34,7 +38,7 @@ namespace Obsalin
             Name = name;
             LastProcess = "";
             SearchKeyword = "";
-            Category = "";
+            Category = 0;
             TargetLimit = 10;
             IsDebug = false;
             IsLoadImage = false;

@@ -10,8 +10,6 @@ using System.Windows.Forms;
 
 namespace Obsalin
 {
-    [ComVisible(true)]
-    [ClassInterface(ClassInterfaceType.AutoDual)]
     public partial class FrmUgandapropertycentreCom : FrmWithCallBack
     {
         private void FrmWithScriptCallBack_Load()

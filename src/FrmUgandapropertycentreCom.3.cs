@@ -1,6 +1,4 @@
-using Serenity.Services;
 using Sunny.UI;
-using Sunny.UI.Win32;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -13,8 +11,6 @@ using static System.FormattableString;
 
 namespace Obsalin
 {
-    [ClassInterface(ClassInterfaceType.AutoDual)]
-    [ComVisible(true)]
     public partial class FrmUgandapropertycentreCom : FrmWithCallBack
     { // -----------------------------------------
         #region INITIAL

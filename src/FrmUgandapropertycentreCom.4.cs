@@ -1,7 +1,5 @@
 using Mapster;
-using Microsoft.Web.WebView2.Core.DevToolsProtocolExtension.DOM;
 using Newtonsoft.Json;
-using Obsalin.Resource;
 using Sunny.UI;
 using System;
 using System.Linq;

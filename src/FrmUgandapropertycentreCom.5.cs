@@ -1,10 +1,7 @@
 using AngleSharp.Dom;
 using AngleSharp.Html.Dom;
-using Microsoft.Web.WebView2.Core.DevToolsProtocolExtension.DOM;
 using Mapster;
-using Obsalin.Properties;
 using Sunny.UI;
-using Sunny.UI.Win32;
 using System;
 using System.Collections.Generic;
 using System.Linq;

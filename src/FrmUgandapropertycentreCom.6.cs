@@ -2,20 +2,14 @@ using System;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
-using Microsoft.Web.WebView2.Core.DevToolsProtocolExtension.DOM;
 using Newtonsoft.Json.Linq;
-using Serenity.Data;
-using Serenity.Data.Mapping;
 using Sunny.UI;
-using Sunny.UI.Win32;
 using WebView2.DevTools.Dom;
 using static Module1;
 
 namespace Obsalin
 {
-    [ClassInterface(ClassInterfaceType.AutoDual)]
-    [ComVisible(true)]
-    public class FrmUgandapropertycentreCom : FrmWithCallBack
+    public partial class FrmUgandapropertycentreCom : FrmWithCallBack
     {
         #region CallBack Methods
 

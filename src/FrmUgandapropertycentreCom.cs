@@ -12,11 +12,9 @@ using System.Windows.Forms;
 using AngleSharp.Html.Dom;
 using AngleSharp.Html.Parser;
 using Microsoft.Web.WebView2.Core;
-using Microsoft.Web.WebView2.DevToolsProtocolExtension;
 using Microsoft.Web.WebView2.WinForms;
 using Obsalin;
 using Obsalin.Axs;
-using Serenity;
 using Sunny.UI;
 using WebView2.DevTools.Dom;
 using Action = System.Action;
@@ -90,6 +88,9 @@ namespace Obsalin
         public FrmUgandapropertycentreCom(Account account, object frmMenu)
         {
             UrlUtama = App.Url + "/" + App.FolderSettings + "/ugandapropertycentrecom";
+            Account = account;
+            FrmMenu = frmMenu;
+            Session = new AppSession(ToolCode, ToolName, new AppSettings());
 
             InitializeComponent();
         }
@@ -326,7 +327,7 @@ namespace Obsalin
             try
             {
                 Session.TargetLimit = Convert.ToInt32(LimitResults.Text);
-                Session.Keyword = "";
+                Session.SearchKeyword = "";
                 Session.Category = Convert.ToInt32((Category.SelectedItem as Category)?.Value);
 
                 await SetDataList();

@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Obsalin;
+using Obsalin.Axs;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    /// <summary>The host's menu object, as a test gives it to the window: records the calls.</summary>
+    public class TestMenu
+    {
+        public readonly List<string> Calls = new List<string>();
+        public void CheckAccount(Account account, string count) => Calls.Add($"CheckAccount {account.Code} {count}");
+        public void CallMethod(Account account, string count) => Calls.Add($"CallMethod {account.Code} {count}");
+        public void RedirectToLogin() => Calls.Add("RedirectToLogin");
+    }
+
+    /// <summary>The stand-in server on a free port, with its own lists file and site folder; App.Url points at it.</summary>
+    public sealed class TestServer : IDisposable
+    {
+        public readonly string Folder = Path.Combine(Path.GetTempPath(), "obsalin-test-" + Guid.NewGuid().ToString("N"));
+        public readonly int Port;
+        private readonly Server.StubServer _server;
+
+        public TestServer(string siteFolder = null)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            Directory.CreateDirectory(Folder);
+            _server = new Server.StubServer(Port, siteFolder ?? SiteFolder, Path.Combine(Folder, "lists.json"));
+            _server.Start();
+            App.Url = $"http://127.0.0.1:{Port}/api";
+            App.PathSessions = Path.Combine(Folder, "sessions") + Path.DirectorySeparatorChar;
+        }
+
+        public static string SiteFolder => Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/Server/site"));
+
+        public void Dispose() => _server.Dispose();
+    }
+
+    public static class Ui
+    {
+        /// <summary>Pumps the message loop until the condition holds or the time is up; returns the condition.</summary>
+        public static bool Pump(Func<bool> until, int ms = 15000)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!until() && watch.ElapsedMilliseconds < ms)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            return until();
+        }
+
+        public static T Field<T>(object owner, string name) =>
+            (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+
+        public static object Call(object owner, string name, params object[] args) =>
+            owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(owner, args);
+
+        /// <summary>Makes the tool window as a host does, shows it and waits for its browser to be ready.</summary>
+        public static FrmUgandapropertycentreCom Open(TestMenu menu, Account account = null)
+        {
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            var form = new FrmUgandapropertycentreCom(account ?? new Account { Id = 7, Code = "T" + Guid.NewGuid().ToString("N").Substring(0, 6) }, menu);
+            form.Show();
+            Pump(() => Logs(form).Any(l => l.Message.StartsWith("Sudah dapat digunakan")));
+            return form;
+        }
+
+        public static List<Log> Logs(FrmUgandapropertycentreCom form) => Field<AppSession>(form, "Session").Logs;
+
+        /// <summary>Answers the next message box that opens (under Mono a Form in OpenForms) with the given result.</summary>
+        public static void Answer(DialogResult result)
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name.Contains("MessageBox"));
+                if (box == null) return;
+                timer.Stop();
+                box.DialogResult = result;
+                box.Close();
+            };
+            timer.Start();
+        }
+    }
+}
