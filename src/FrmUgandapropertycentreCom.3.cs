@@ -246,12 +246,14 @@ namespace Obsalin
         [ComVisible(false)]
         public async void ShowWaiting(int inSecond)
         {
-            await Task.Run(() =>
+            await this.InvokeAsync(() =>
             {
                 Waiting.Visible = true;
                 TimerWaiting.Interval = inSecond * 1000;
                 TimerWaiting.Start();
             });
+            await Task.Delay(inSecond * 1000);
+            TimerWaitingCallBack();
         }
         [ComVisible(false)]
         public async void ShowProgres(int Total)

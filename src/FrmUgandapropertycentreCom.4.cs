@@ -321,7 +321,7 @@ namespace Obsalin
 
                 Browser.WebView.CoreWebView2.Navigate(url);
 
-                var Completed = BaseConfig<CT>.Current.Completed.Replace("", ToolName);
+                var Completed = BaseConfig<CT>.Current.Completed.Replace("STOP_TOOLS_NAME", ToolName);
 
                 AddLog(Completed, global::Module1.SERT("큄큣큫큢", 515166221), true);
 

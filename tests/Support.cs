@@ -29,7 +29,8 @@ namespace Tests
     {
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "obsalin-test-" + Guid.NewGuid().ToString("N"));
         public readonly int Port;
-        private readonly Server.StubServer _server;
+        private readonly string _site;
+        public Server.StubServer Server { get; private set; }
 
         public TestServer(string siteFolder = null)
         {
@@ -38,15 +39,23 @@ namespace Tests
             Port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
             Directory.CreateDirectory(Folder);
-            _server = new Server.StubServer(Port, siteFolder ?? SiteFolder, Path.Combine(Folder, "lists.json"));
-            _server.Start();
+            _site = siteFolder ?? SiteFolder;
+            Restart();
             App.Url = $"http://127.0.0.1:{Port}/api";
             App.PathSessions = Path.Combine(Folder, "sessions") + Path.DirectorySeparatorChar;
         }
 
         public static string SiteFolder => Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/Server/site"));
 
-        public void Dispose() => _server.Dispose();
+        /// <summary>Stops the server (if running) and starts it again on the same port and lists file.</summary>
+        public void Restart()
+        {
+            Server?.Dispose();
+            Server = new Server.StubServer(Port, _site, Path.Combine(Folder, "lists.json"));
+            Server.Start();
+        }
+
+        public void Dispose() => Server.Dispose();
     }
 
     public static class Ui
