@@ -26,7 +26,7 @@ namespace Example
         public void RedirectToLogin()
         {
             Console.WriteLine("Redirect to login: closing.");
-            Application.Exit();
+            Environment.Exit(0);
         }
     }
 }

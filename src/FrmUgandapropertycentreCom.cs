@@ -194,7 +194,7 @@ namespace Obsalin
 
                     Text = $@"Memindah Browser ke halaman: '{App.UrlLive}'.";
                     Browser.WebView.Source = new Uri($@"{App.UrlLive}?reason=clearing-cache");
-                    await Task.Delay(500).ConfigureAwait(false);
+                    await Task.Delay(500);
 
                     var SessionFolder = Browser.Cfg.SessionFolder;
                     Dispose();

@@ -90,17 +90,20 @@ namespace Tests
 
         public static List<Log> Logs(FrmUgandapropertycentreCom form) => Field<AppSession>(form, "Session").Logs;
 
-        /// <summary>Answers the next message box that opens (under Mono a Form in OpenForms) with the given result.</summary>
-        public static void Answer(DialogResult result)
+        /// <summary>Answers the next message boxes that open (under Mono each a Form in OpenForms), in order.</summary>
+        public static void Answer(params DialogResult[] results)
         {
             var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            int next = 0;
+            Form answered = null;
             timer.Tick += (s, e) =>
             {
-                var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name.Contains("MessageBox"));
+                var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name.Contains("MessageBox") && f != answered);
                 if (box == null) return;
-                timer.Stop();
-                box.DialogResult = result;
+                answered = box;
+                box.DialogResult = results[next++];
                 box.Close();
+                if (next == results.Length) timer.Stop();
             };
             timer.Start();
         }
