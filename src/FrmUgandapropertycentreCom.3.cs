@@ -237,6 +237,7 @@ namespace Obsalin
                     Driver?.DisposeAsync();
                     Browser?.DisposeBrowser();
                     SetupBrowser();
+                    FrmWithCallBack_Load();
                     await Browser.InitBrowser();
                 }
                 urlchange = null;

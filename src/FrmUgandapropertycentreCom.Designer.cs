@@ -150,6 +150,8 @@ namespace Obsalin
             IsDebug.CheckedChanged += IsDebug_CheckedChanged;
             IsLoadImages.CheckedChanged += IsLoadImages_CheckedChanged;
             TimerWaiting.Tick += TimerWaiting_Tick;
+            timerSaveSetting.Elapsed += OnTimerSaveSetting;
+            timerSaveToDb.Elapsed += OnTimerSaveToDb;
             ListKeyword.AfterCheck += ListKeyword_AfterCheck;
             ListCountry.AfterCheck += ListCountry_AfterCheck;
             ListTarget.AfterCheck += ListTarget_AfterCheck;

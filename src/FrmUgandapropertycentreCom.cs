@@ -110,7 +110,7 @@ namespace Obsalin
 
         private void BtnContinue_Click(object sender, EventArgs e)
         {
-            Invoke(() => { });
+            Invoke(() => { ContinueSession(); });
         }
 
         private async void BtnAddList_Click(object sender, EventArgs e)
