@@ -37,7 +37,7 @@ start)
     install
     dotnet build stubs/Server/Server.csproj -nologo -v q
     dotnet build example/Example.csproj -nologo -v q
-    mono stubs/Server/bin/Debug/net48/Server.exe 5080 stubs/Server/site </dev/null &
+    mono stubs/Server/bin/Debug/net48/Server.exe 5080 </dev/null &
     server=$!
     trap 'kill $server 2>/dev/null' EXIT
     on_display mono example/bin/Debug/net48/Example.exe

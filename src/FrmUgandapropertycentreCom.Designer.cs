@@ -169,6 +169,13 @@ namespace Obsalin
             ResumeLayout(false);
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && components != null)
+                components.Dispose();
+            base.Dispose(disposing);
+        }
+
         private static void Place(Control control, string text, int x, int y, int width, int height)
         {
             control.Text = text;

@@ -54,7 +54,8 @@ namespace Tests
             Assert.Same(restored.Results, Ui.Field<AxScrape>(form, "Result").Datas);
             Assert.Same(restored.Logs, Ui.Field<AxLog>(form, "Log").Datas);
             Assert.Contains(restored.Logs, l => l.Message.StartsWith("Sudah dapat digunakan"));
-            Assert.True(Ui.Pump(() => restored.Logs.Any(l => l.Message == "Get detailHouse 1 [1/1]")));
+            Assert.True(Ui.Pump(() => restored.Logs.Any(l => l.Message.StartsWith(form.ToolName))));
+            Assert.Contains(restored.Logs, l => l.Message == "Get detailHouse 1 [1/1]");
         });
 
         [Fact]

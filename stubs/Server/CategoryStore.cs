@@ -1,6 +1,5 @@
 // Stand-in for the tool's server and the listings site: the "save to" lists (categories) that the
 // real server keeps, held in memory and in a JSON data file that is written after each change.
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -30,10 +29,7 @@ namespace Server
         public CategoryStore(string dataFile)
         {
             DataFile = Path.GetFullPath(dataFile);
-            if (!File.Exists(DataFile)) return;
-            var text = File.ReadAllText(DataFile);
-            if (!string.IsNullOrWhiteSpace(text))
-                _items.AddRange(JsonConvert.DeserializeObject<List<CategoryItem>>(text) ?? new List<CategoryItem>());
+            if (File.Exists(DataFile)) _items.AddRange(JsonConvert.DeserializeObject<List<CategoryItem>>(File.ReadAllText(DataFile)));
         }
 
         /// <summary>Not deleted lists, of the given category type or of all types when it is null.</summary>
@@ -50,36 +46,21 @@ namespace Server
             lock (_lock)
             {
                 CategoryItem item;
-                Action undo;
                 if (id == 0)
                 {
-                    int next = _items.Select(i => int.TryParse(i.Category_ID, out var n) ? n : 0).DefaultIfEmpty(0).Max() + 1;
-                    item = new CategoryItem { Category_ID = next.ToString(), Category = name, CategoryType = categoryType.ToString(), AccountId = accountId ?? "" };
+                    int next = _items.Select(i => int.Parse(i.Category_ID)).DefaultIfEmpty(0).Max() + 1;
+                    item = new CategoryItem { Category_ID = next.ToString(), Category = name, CategoryType = categoryType.ToString(), AccountId = accountId };
                     _items.Add(item);
-                    undo = () => _items.Remove(item);
                 }
                 else
                 {
                     item = _items.FirstOrDefault(i => i.Category_ID == id.ToString() && i.Deleted != "1");
                     if (item == null) return null;
-                    var old = item.Category;
                     item.Category = name;
-                    undo = () => item.Category = old;
                 }
-                try { Write(); }
-                catch { undo(); throw; }
+                File.WriteAllText(DataFile, JsonConvert.SerializeObject(_items, Formatting.Indented));
                 return item.Clone();
             }
-        }
-
-        void Write()
-        {
-            var dir = Path.GetDirectoryName(DataFile);
-            if (!string.IsNullOrEmpty(dir)) Directory.CreateDirectory(dir);
-            var tmp = DataFile + ".tmp";
-            File.WriteAllText(tmp, JsonConvert.SerializeObject(_items, Formatting.Indented));
-            if (File.Exists(DataFile)) File.Delete(DataFile);
-            File.Move(tmp, DataFile);
         }
     }
 }
