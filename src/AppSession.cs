@@ -10,7 +10,7 @@ namespace Obsalin
         public string LastProcess { get; set; }
         public string SearchKeyword { get; set; }
         public int Category { get; set; }
-        /// <summary>The licence level (0 until the host sets it); never read from or written to a saved session.</summary>
+        /// <summary>The licence level (0 unless something sets it); never read from or written to a saved session.</summary>
         [Newtonsoft.Json.JsonIgnore]
         public int Peringkat { get; set; }
         public List<string> SelectedKeywords { get; set; }

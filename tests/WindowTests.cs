@@ -1,6 +1,7 @@
 using Newtonsoft.Json;
 using Obsalin;
 using Obsalin.Axs;
+using Sunny.UI;
 using Xunit;
 
 namespace Tests
@@ -32,6 +33,8 @@ namespace Tests
                     var browser = Ui.Field<AxBrowser>(form, "Browser");
                     Assert.NotNull(browser.WebView.CoreWebView2);
                     Assert.Contains(Ui.Logs(form), l => l.Message.StartsWith("Sudah dapat digunakan"));
+                    Assert.True(Ui.Field<UICheckBox>(form, "IsDebug").Enabled);
+                    Assert.True(Ui.Field<UICheckBox>(form, "IsLoadImages").Enabled);
                 }
                 finally { form.Close(); }
             }
