@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -38,7 +37,7 @@ namespace Obsalin
         {
             var text = value is JToken token ? token.ToString(Formatting.None)
                 : Convert.ToString(value, CultureInfo.InvariantCulture) ?? "";
-            return new string(text.Where(c => !char.IsControl(c) && c != '\u2028' && c != '\u2029' && c != '\u0085').ToArray());
+            return new string(text.Where(c => !char.IsControl(c)).ToArray());
         }
 
         static async Task<string> PostAsync(string url, string body)
@@ -51,13 +50,8 @@ namespace Obsalin
         static string FormBody(object data)
         {
             if (data == null) return "";
-            if (data is string s) return s;
-            var pairs = data is IDictionary dict
-                ? dict.Keys.Cast<object>().Select(k => (Convert.ToString(k, CultureInfo.InvariantCulture), dict[k]))
-                : data.GetType().GetProperties().Where(p => p.CanRead && p.GetIndexParameters().Length == 0)
-                      .Select(p => (p.Name, p.GetValue(data)));
-            return string.Join("&", pairs.Select(p => WebUtility.UrlEncode(p.Item1) + "=" + WebUtility.UrlEncode(
-                p.Item2 is JToken t ? t.ToString(Formatting.None) : Convert.ToString(p.Item2, CultureInfo.InvariantCulture) ?? "")));
+            return string.Join("&", data.GetType().GetProperties().Select(p =>
+                WebUtility.UrlEncode(p.Name) + "=" + WebUtility.UrlEncode(Convert.ToString(p.GetValue(data), CultureInfo.InvariantCulture))));
         }
     }
 }
