@@ -19,16 +19,7 @@ namespace Tests
         private static string[] Column(DataGridView grid, string name) =>
             grid.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells[name].Value)).ToArray();
 
-        private static void Run(Action<FrmUgandapropertycentreCom, TestMenu> test)
-        {
-            using (new TestServer())
-            {
-                var menu = new TestMenu();
-                var form = Ui.Open(menu);
-                try { test(form, menu); }
-                finally { if (!form.IsDisposed) form.Close(); }
-            }
-        }
+        private static void Run(Action<FrmUgandapropertycentreCom, TestMenu> test) => Ui.WithWindow(test);
 
         [Fact]
         public void LogGridShowsEveryLineUntilStopped() => Run((form, menu) =>

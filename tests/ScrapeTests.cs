@@ -30,14 +30,12 @@ namespace Tests
             return root;
         }
 
-        private static FrmUgandapropertycentreCom Start(int limit)
+        private static void Start(FrmUgandapropertycentreCom form, int limit)
         {
-            var form = Ui.Open(new TestMenu());
             var cfg = Ui.Field<AppSession>(form, "Session").Cfg;
             cfg.IntervalListMax = cfg.IntervalNextPageMax = cfg.IntervalDetailMax = 1;
             Ui.Field<UITextBox>(form, "LimitResults").Text = limit.ToString();
             Ui.Field<UIButton>(form, "BtnProses").PerformClick();
-            return form;
         }
 
         private static string[] Lines(FrmUgandapropertycentreCom form, string start) =>
@@ -54,81 +52,65 @@ namespace Tests
         [Fact]
         public void RunFollowsNextPageAndVisitsEveryTarget()
         {
-            using (new TestServer(Site(3, 3)))
+            Ui.WithWindow((form, menu) =>
             {
-                var form = Start(10);
-                try
-                {
-                    Assert.Equal("Stop", Ui.Field<UIButton>(form, "BtnProses").Text);
-                    Assert.False(Ui.Field<UIComboBox>(form, "Category").Enabled);
-                    Assert.False(Ui.Field<UIButton>(form, "BtnOtherOptions").Enabled);
-                    Assert.True(Ui.Field<UIProcessBar>(form, "Progres").Visible);
+                Start(form, 10);
+                Assert.Equal("Stop", Ui.Field<UIButton>(form, "BtnProses").Text);
+                Assert.False(Ui.Field<UIComboBox>(form, "Category").Enabled);
+                Assert.False(Ui.Field<UIButton>(form, "BtnOtherOptions").Enabled);
+                Assert.True(Ui.Field<UIProcessBar>(form, "Progres").Visible);
 
-                    Ui.Answer(DialogResult.OK);
-                    var done = $"{form.ToolName} has completed its work.";
-                    Assert.True(Ui.Pump(() => Lines(form, done).Any(), 90000));
+                Ui.Answer(DialogResult.OK);
+                var done = $"{form.ToolName} has completed its work.";
+                Assert.True(Ui.Pump(() => Lines(form, done).Any(), 90000));
 
-                    Assert.Single(Lines(form, "[Go to page] 2"));
-                    Assert.Equal(Enumerable.Range(1, 6).Select(i => $"Get detailHouse {100 + i} [{i}/6]"), Lines(form, "Get detail"));
-                    Assert.Equal(6, Lines(form, "4://:").Count(m => m.EndsWith("detail data not found")));
-                    AssertIdle(form);
-                    Assert.False(Ui.Field<UIProgressIndicator>(form, "Waiting").Visible);
-                }
-                finally { form.Close(); }
-            }
+                Assert.Single(Lines(form, "[Go to page] 2"));
+                Assert.Equal(Enumerable.Range(1, 6).Select(i => $"Get detailHouse {100 + i} [{i}/6]"), Lines(form, "Get detail"));
+                Assert.Equal(6, Lines(form, "4://:").Count(m => m.EndsWith("detail data not found")));
+                AssertIdle(form);
+                Assert.False(Ui.Field<UIProgressIndicator>(form, "Waiting").Visible);
+            }, Site(3, 3));
         }
 
         [Fact]
         public void LimitReachedOnFirstPageSkipsNextPage()
         {
-            using (new TestServer(Site(3, 3)))
+            Ui.WithWindow((form, menu) =>
             {
-                var form = Start(2);
-                try
-                {
-                    Ui.Answer(DialogResult.OK);
-                    Assert.True(Ui.Pump(() => Lines(form, form.ToolName).Any(), 60000));
-                    Assert.Empty(Lines(form, "[Go to page]"));
-                    Assert.Equal(new[] { "Get detailHouse 101 [1/2]", "Get detailHouse 102 [2/2]" }, Lines(form, "Get detail"));
-                    AssertIdle(form);
-                }
-                finally { form.Close(); }
-            }
+                Start(form, 2);
+                Ui.Answer(DialogResult.OK);
+                Assert.True(Ui.Pump(() => Lines(form, form.ToolName).Any(), 60000));
+                Assert.Empty(Lines(form, "[Go to page]"));
+                Assert.Equal(new[] { "Get detailHouse 101 [1/2]", "Get detailHouse 102 [2/2]" }, Lines(form, "Get detail"));
+                AssertIdle(form);
+            }, Site(3, 3));
         }
 
         [Fact]
         public void PressingTheButtonAgainStops()
         {
-            using (new TestServer(Site(3, 3)))
+            Ui.WithWindow((form, menu) =>
             {
-                var form = Start(10);
-                try
-                {
-                    Ui.Pump(() => false, 300);
-                    Ui.Field<UIButton>(form, "BtnProses").PerformClick();
-                    Assert.Single(Lines(form, "Stopped by the user."));
-                    AssertIdle(form);
-                    Ui.Pump(() => false, 3000);
-                    Assert.Empty(Lines(form, "Get detail"));
-                }
-                finally { form.Close(); }
-            }
+                Start(form, 10);
+                Ui.Pump(() => false, 300);
+                Ui.Field<UIButton>(form, "BtnProses").PerformClick();
+                Assert.Single(Lines(form, "Stopped by the user."));
+                AssertIdle(form);
+                Ui.Pump(() => false, 3000);
+                Assert.Empty(Lines(form, "Get detail"));
+            }, Site(3, 3));
         }
 
         [Fact]
         public void PageWithoutListingsStops()
         {
-            using (new TestServer(Site(0)))
+            Ui.WithWindow((form, menu) =>
             {
-                var form = Start(10);
-                try
-                {
-                    Assert.True(Ui.Pump(() => Lines(form, "No result found, the search has stopped.").Length == 2, 75000));
-                    AssertIdle(form);
-                    Assert.Empty(Lines(form, "Get detail"));
-                }
-                finally { form.Close(); }
-            }
+                Start(form, 10);
+                Assert.True(Ui.Pump(() => Lines(form, "No result found, the search has stopped.").Length == 2, 75000));
+                AssertIdle(form);
+                Assert.Empty(Lines(form, "Get detail"));
+            }, Site(0));
         }
     }
 }

@@ -11,15 +11,8 @@ namespace Tests
     /// <summary>The session saved by its timer and restored by Continue; the timers; the host's public calls.</summary>
     public class SessionTests
     {
-        private static void Run(Action<FrmUgandapropertycentreCom, string> test)
-        {
-            using (new TestServer())
-            {
-                var form = Ui.Open(new TestMenu());
-                try { test(form, Ui.Field<AxBrowser>(form, "Browser").Cfg.SessionFolder); }
-                finally { if (!form.IsDisposed) form.Close(); }
-            }
-        }
+        private static void Run(Action<FrmUgandapropertycentreCom, string> test) =>
+            Ui.WithWindow((form, menu) => test(form, Ui.Field<AxBrowser>(form, "Browser").Cfg.SessionFolder));
 
         private static AppSession Session(FrmUgandapropertycentreCom form) => Ui.Field<AppSession>(form, "Session");
 
@@ -27,10 +20,12 @@ namespace Tests
         private static void Tick(FrmUgandapropertycentreCom form, string timer, Func<bool> until)
         {
             var t = Ui.Field<System.Timers.Timer>(form, timer);
+            var interval = t.Interval;
             t.Interval = 100;
             t.Enabled = true;
             Assert.True(Ui.Pump(until));
             t.Enabled = false;
+            t.Interval = interval;
         }
 
         [Fact]
@@ -41,6 +36,7 @@ namespace Tests
             session.Targets.Add(new LeadTarget("1", "House 1", target, form.ToolCode, ""));
             session.Results.Add(new Lead { Name = "Jane", Phone = "256772000001" });
             session.LastProcess = "Detail";
+            session.Cfg.IntervalDetailMax = 1;
             Tick(form, "timerSaveSetting", () => File.Exists(Path.Combine(folder, "Listing.txt")));
             Assert.Equal(new[] { target }, File.ReadAllLines(Path.Combine(folder, "Listing.txt")));
 
@@ -54,7 +50,7 @@ namespace Tests
             Assert.Same(restored.Results, Ui.Field<AxScrape>(form, "Result").Datas);
             Assert.Same(restored.Logs, Ui.Field<AxLog>(form, "Log").Datas);
             Assert.Contains(restored.Logs, l => l.Message.StartsWith("Sudah dapat digunakan"));
-            Assert.True(Ui.Pump(() => restored.Logs.Any(l => l.Message.StartsWith(form.ToolName))));
+            Assert.True(Ui.Pump(() => restored.Logs.Any(l => l.Message.StartsWith(form.ToolName)), 45000));
             Assert.Contains(restored.Logs, l => l.Message == "Get detailHouse 1 [1/1]");
         });
 

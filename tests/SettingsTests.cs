@@ -32,15 +32,8 @@ namespace Tests
 
         private static void Click(FrmUgandapropertycentreComSetting dialog, string button) => Get<UIButton>(dialog, button).PerformClick();
 
-        private static void Run(Action<FrmUgandapropertycentreCom, AppSettings> test)
-        {
-            using (new TestServer())
-            {
-                var form = Ui.Open(new TestMenu());
-                try { test(form, Ui.Field<AppSession>(form, "Session").Cfg); }
-                finally { form.Close(); }
-            }
-        }
+        private static void Run(Action<FrmUgandapropertycentreCom, AppSettings> test) =>
+            Ui.WithWindow((form, menu) => test(form, Ui.Field<AppSession>(form, "Session").Cfg));
 
         [Fact]
         public void ShowsTheSettingsAndOkSavesThem() => Run((form, cfg) =>

@@ -88,6 +88,18 @@ namespace Tests
             return form;
         }
 
+        /// <summary>Runs the test on a window opened against a fresh stand-in server, then closes it.</summary>
+        public static void WithWindow(Action<FrmUgandapropertycentreCom, TestMenu> test, string siteFolder = null)
+        {
+            using (new TestServer(siteFolder))
+            {
+                var menu = new TestMenu();
+                var form = Open(menu);
+                try { test(form, menu); }
+                finally { if (!form.IsDisposed) form.Close(); }
+            }
+        }
+
         public static List<Log> Logs(FrmUgandapropertycentreCom form) => Field<AppSession>(form, "Session").Logs;
 
         /// <summary>Answers the next message boxes that open (under Mono each a Form in OpenForms), in order.</summary>

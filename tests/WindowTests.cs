@@ -24,20 +24,15 @@ namespace Tests
         [Fact]
         public void WindowOpensWithSessionAndBrowser()
         {
-            using (new TestServer())
+            Ui.WithWindow((form, menu) =>
             {
-                var form = Ui.Open(new TestMenu());
-                try
-                {
-                    Assert.NotNull(Ui.Field<AppSession>(form, "Session"));
-                    var browser = Ui.Field<AxBrowser>(form, "Browser");
-                    Assert.NotNull(browser.WebView.CoreWebView2);
-                    Assert.Contains(Ui.Logs(form), l => l.Message.StartsWith("Sudah dapat digunakan"));
-                    Assert.True(Ui.Field<UICheckBox>(form, "IsDebug").Enabled);
-                    Assert.True(Ui.Field<UICheckBox>(form, "IsLoadImages").Enabled);
-                }
-                finally { form.Close(); }
-            }
+                Assert.NotNull(Ui.Field<AppSession>(form, "Session"));
+                var browser = Ui.Field<AxBrowser>(form, "Browser");
+                Assert.NotNull(browser.WebView.CoreWebView2);
+                Assert.Contains(Ui.Logs(form), l => l.Message.StartsWith("Sudah dapat digunakan"));
+                Assert.True(Ui.Field<UICheckBox>(form, "IsDebug").Enabled);
+                Assert.True(Ui.Field<UICheckBox>(form, "IsLoadImages").Enabled);
+            });
         }
     }
 }
