@@ -56,7 +56,7 @@ namespace Obsalin
 
             try
             {
-                if (Driver == null) Driver = await Browser.WebView.CoreWebView2.CreateDevToolsContextAsync();
+                Driver = await Browser.WebView.CoreWebView2.CreateDevToolsContextAsync();
                 await Browser.NavigateAndWaitAsync($@"{UrlUtama}/{GetCategoryId(Session.Category)}", 30000);
                 await Execute();
             }

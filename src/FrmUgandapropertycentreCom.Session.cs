@@ -46,7 +46,7 @@ namespace Obsalin
             Result.Datas = Session.Results;
             Result.AdaPerubahan = true;
 
-            if (Driver == null) Driver = await Browser.WebView.CoreWebView2.CreateDevToolsContextAsync();
+            Driver = await Browser.WebView.CoreWebView2.CreateDevToolsContextAsync();
             FrmWithScriptCallBack_Load();
         }
     }

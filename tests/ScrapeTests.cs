@@ -102,6 +102,30 @@ namespace Tests
         }
 
         [Fact]
+        public void RunAfterTheSettingsRecreatedTheBrowserVisitsItsTargets()
+        {
+            Ui.WithWindow((form, menu) =>
+            {
+                var done = $"{form.ToolName} has completed its work.";
+                Start(form, 2);
+                Ui.Answer(DialogResult.OK);
+                Assert.True(Ui.Pump(() => Lines(form, done).Any(), 60000));
+                SettingsTests.Options(form, d =>
+                {
+                    Ui.Field<UITextBox>(d, "FilterUrls").Text = "*detail/two-bedroom*";
+                    Ui.Field<UIButton>(d, "btnOK").PerformClick();
+                });
+                Ui.Pump(() => Lines(form, "Sudah dapat digunakan").Length == 2);
+
+                Start(form, 2);
+                Ui.Answer(DialogResult.OK);
+                Assert.True(Ui.Pump(() => Lines(form, done).Length == 2, 90000));
+                Assert.Empty(Lines(form, "Reached the end of the list."));
+                Assert.Equal(4, Lines(form, "Get detail").Length);
+            });
+        }
+
+        [Fact]
         public void PageWithoutListingsStops()
         {
             Ui.WithWindow((form, menu) =>

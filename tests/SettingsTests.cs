@@ -12,7 +12,7 @@ namespace Tests
     public class SettingsTests
     {
         /// <summary>Opens the dialog through SaveSetting and runs the action in it once it shows; returns the dialog.</summary>
-        private static FrmUgandapropertycentreComSetting Options(FrmUgandapropertycentreCom form, Action<FrmUgandapropertycentreComSetting> inDialog)
+        internal static FrmUgandapropertycentreComSetting Options(FrmUgandapropertycentreCom form, Action<FrmUgandapropertycentreComSetting> inDialog)
         {
             FrmUgandapropertycentreComSetting dialog = null;
             var timer = new Timer { Interval = 100 };
