@@ -125,10 +125,42 @@ public class BrowserTests : IDisposable
         var filtered = new List<string>();
         b.ResponseFiltered += (s, e) => filtered.Add(e.Url);
         b.InitFilterUrl(new[] { "", "*/blocked/*" }, CoreWebView2WebResourceContext.All);
+        bool? success = null;
+        b.WebView.CoreWebView2.NavigationCompleted += (s, e) => success = e.IsSuccess;
         Wait(b.NavigateAndWaitAsync("blocked/x", 5000));
         Pump(() => filtered.Count > 0, 2000);
         Assert.Equal(new[] { _site.Base + "blocked/x" }, filtered);
         Assert.Equal(0, _site.Hits("/blocked/x"));
+        Assert.False(success);
+        Assert.Null(Wait(b.Driver.FindElementSafe("h1", true))); // an empty page, not the one shown before
+    }
+
+    [Fact]
+    public void Images_RequestedOnlyWhileAllowed()
+    {
+        var b = Start();
+        foreach (var allowed in new[] { false, true })
+        {
+            b.Cfg.IsAllowImages = allowed;
+            Wait(b.NavigateAndWaitAsync(_site.Base + "images/", 5000));
+            Pump(() => _site.Hits("/images/pic.png") > 0, allowed ? 5000 : 500);
+            Assert.Equal(allowed ? 1 : 0, _site.Hits("/images/pic.png"));
+        }
+    }
+
+    [Fact]
+    public void TwoScriptRunsInAFreshPageAtOnce_EachGetTheirAnswer()
+    {
+        var b = Start();
+        for (int i = 0; i < 40; i++)
+        {
+            Wait(b.NavigateAndWaitAsync(_site.Base + "page-2/", 5000));
+            var h1 = Wait(b.Driver.FindElementSafe("h1", true));
+            var script = b.WebView.CoreWebView2.ExecuteScriptAsync("let sData = 1; sData + 1");
+            var tag = h1.EvaluateFunctionAsync<string>("e => e.tagName");
+            Assert.Equal("2", Wait(script));
+            Assert.Equal("H1", Wait(tag));
+        }
     }
 
     [Fact]
@@ -154,6 +186,7 @@ public class BrowserTests : IDisposable
                     "<a href='page-2/'><span>Next Page</span></a><script>document.getElementById('t').setAttribute('data-js', 'ran')</script>",
             ["/page-2/"] = "<h1>Second page</h1><a id=back href='../'>Back</a>",
             ["/blocked/x"] = "Blocked",
+            ["/images/"] = "<h1>Pictures</h1><img src='pic.png'>",
         };
 
         public Site()

@@ -105,7 +105,7 @@ namespace Tests
             var navigation = browser.NavigateAndWaitAsync(page, 10000);
             Assert.True(Ui.Pump(() => blocked != null && navigation.IsCompleted));
             Assert.Equal(page, blocked);
-            Assert.DoesNotContain("page-2", browser.WebView.Source?.AbsoluteUri ?? "");
+            Assert.DoesNotContain("Houses for sale", browser.WebView.Controls[0].Text); // an empty page in place of page 2
         });
 
         [Fact]

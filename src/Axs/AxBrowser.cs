@@ -97,9 +97,11 @@ namespace Obsalin.Axs
             WebView.Dispose();
         }
 
+        /// <summary>Starts the control's core if needed and hands it <see cref="ObsalinBrowserConfig.IsAllowImages"/>.</summary>
         private async Task EnsureCore()
         {
             await WebView.EnsureCoreWebView2Async();
+            WebView.CoreWebView2.IsImageLoadingEnabled = Cfg.IsAllowImages;
             if (_core == WebView.CoreWebView2) return;
             _core = WebView.CoreWebView2;
             _core.RequestFiltered += OnRequestFiltered;

@@ -12,6 +12,7 @@ using System.Windows.Forms;
 using AngleSharp;
 using AngleSharp.Dom;
 using AngleSharp.Dom.Events;
+using AngleSharp.Html.Dom;
 using AngleSharp.Io;
 using AngleSharp.Scripting;
 using Jint;
@@ -77,8 +78,23 @@ namespace Microsoft.Web.WebView2.Core
         internal CoreWebView2(Control owner)
         {
             _owner = owner;
-            var loader = new LoaderOptions { IsResourceLoadingEnabled = true, Filter = r => !IsBlocked(r.Address?.Href, false) };
-            _context = BrowsingContext.New(Configuration.Default.WithDefaultLoader(loader).WithDefaultCookies().WithJs());
+            var loader = new LoaderOptions { Filter = r => !IsBlocked(r.Address?.Href, false) };
+            _context = BrowsingContext.New(Configuration.Default.WithDefaultLoader(loader)
+                .With<IResourceLoader>(context => new ResourceLoader(context, this)).WithDefaultCookies().WithJs());
+        }
+
+        // A page's resources (scripts, images...); an image is not requested while images are off.
+        private sealed class ResourceLoader : DefaultResourceLoader
+        {
+            public ResourceLoader(IBrowsingContext context, CoreWebView2 core)
+                : base(context, r => (core.IsImageLoadingEnabled || !r.Headers.ContainsKey("Sec-Fetch-Dest")) && !core.IsBlocked(r.Address?.Href, false)) { }
+
+            // Marks an image's request as a browser does, for the filter above.
+            protected override IDownload DownloadAsync(Request request, INode originator)
+            {
+                if (originator is IHtmlImageElement) request.Headers["Sec-Fetch-Dest"] = "image";
+                return base.DownloadAsync(request, originator);
+            }
         }
 
         /// <summary>A navigation ended: loaded (any HTTP status), failed or refused by a filter.</summary>
@@ -88,6 +104,9 @@ namespace Microsoft.Web.WebView2.Core
         public event EventHandler<CoreWebView2RequestFilteredEventArgs> RequestFiltered;
 
         public string Source => _document?.Url ?? "about:blank";
+
+        /// <summary>Whether pages opened from now on load their images.</summary>
+        public bool IsImageLoadingEnabled { get; set; } = true;
 
         /// <summary>Id of the latest navigation started; NavigationCompleted tells the id it ends.</summary>
         public ulong CurrentNavigationId => (ulong)Interlocked.Read(ref _navigationId);
@@ -128,10 +147,13 @@ namespace Microsoft.Web.WebView2.Core
             });
         }
 
+        // A refused page load shows the filter's empty answer in place of the page.
         private async Task LoadAsync(string url, ulong id)
         {
             IDocument doc = null;
-            if (!IsBlocked(url, true))
+            var blocked = IsBlocked(url, true);
+            if (blocked) doc = await _context.OpenNewAsync(url).ConfigureAwait(false);
+            else
                 try
                 {
                     doc = await Task.Run(async () =>
@@ -150,7 +172,7 @@ namespace Microsoft.Web.WebView2.Core
                 doc.AddEventListener("click", OnClick);
             }
             var status = doc == null ? 0 : (int)doc.StatusCode;
-            var args = new CoreWebView2NavigationCompletedEventArgs { NavigationId = id, HttpStatusCode = status, IsSuccess = doc != null && status < 400 };
+            var args = new CoreWebView2NavigationCompletedEventArgs { NavigationId = id, HttpStatusCode = status, IsSuccess = !blocked && doc != null && status < 400 };
             Post(() => NavigationCompleted?.Invoke(this, args));
         }
 
@@ -173,8 +195,12 @@ namespace Microsoft.Web.WebView2.Core
             return hit;
         }
 
-        internal Engine EngineFor(IDocument doc) =>
-            (doc == null ? null : _context.GetService<JsScriptingService>()?.GetOrCreateJint(doc)) ?? throw new InvalidOperationException("No page.");
+        /// <summary>The page's script engine; made once, even when two script runs ask for it at the same time.</summary>
+        internal Engine EngineFor(IDocument doc)
+        {
+            var service = _context.GetService<JsScriptingService>();
+            lock (service) return (doc == null ? null : service.GetOrCreateJint(doc)) ?? throw new InvalidOperationException("No page.");
+        }
 
         /// <summary>A script value (promise awaited) as JSON text; null for undefined.</summary>
         internal static string ToJson(Engine engine, JsValue value)
