@@ -139,11 +139,15 @@ public class BrowserTests : IDisposable
     public void Images_RequestedOnlyWhileAllowed()
     {
         var b = Start();
+        var loaded = 0;
+        b.WebView.CoreWebView2.NavigationCompleted += (s, e) => loaded++;
         foreach (var allowed in new[] { false, true })
         {
-            b.Cfg.IsAllowImages = allowed;
-            Wait(b.NavigateAndWaitAsync(_site.Base + "images/", 5000));
-            Pump(() => _site.Hits("/images/pic.png") > 0, allowed ? 5000 : 500);
+            b.Cfg.IsAllowImages = allowed; // as the "Load images" box does, with no navigation of the browser's own
+            var before = loaded;
+            b.WebView.Source = new Uri(_site.Base + "images/"); // as a double-clicked result opens its page
+            Pump(() => loaded > before && _site.Hits("/images/pic.png") > 0, allowed ? 5000 : 1000);
+            Assert.True(loaded > before);
             Assert.Equal(allowed ? 1 : 0, _site.Hits("/images/pic.png"));
         }
     }

@@ -97,13 +97,13 @@ namespace Obsalin.Axs
             WebView.Dispose();
         }
 
-        /// <summary>Starts the control's core if needed and hands it <see cref="ObsalinBrowserConfig.IsAllowImages"/>.</summary>
+        /// <summary>Starts the control's core if needed; each page it opens loads images as <see cref="ObsalinBrowserConfig.IsAllowImages"/> is then.</summary>
         private async Task EnsureCore()
         {
             await WebView.EnsureCoreWebView2Async();
-            WebView.CoreWebView2.IsImageLoadingEnabled = Cfg.IsAllowImages;
             if (_core == WebView.CoreWebView2) return;
             _core = WebView.CoreWebView2;
+            _core.NavigationStarting += (s, e) => ((CoreWebView2)s).IsImageLoadingEnabled = Cfg.IsAllowImages;
             _core.RequestFiltered += OnRequestFiltered;
             foreach (var pattern in _filters) _core.AddRequestFilter(pattern, _filterContext);
         }

@@ -30,6 +30,8 @@ namespace Microsoft.Web.WebView2.Core
         public ulong NavigationId { get; internal set; }
     }
 
+    public class CoreWebView2NavigationStartingEventArgs : EventArgs { }
+
     public class CoreWebView2RequestFilteredEventArgs : EventArgs
     {
         public string Uri { get; internal set; }
@@ -97,6 +99,9 @@ namespace Microsoft.Web.WebView2.Core
             }
         }
 
+        /// <summary>A page is about to be opened (Navigate, Source or a followed link); it loads once the handlers ran.</summary>
+        public event EventHandler<CoreWebView2NavigationStartingEventArgs> NavigationStarting;
+
         /// <summary>A navigation ended: loaded (any HTTP status), failed or refused by a filter.</summary>
         public event EventHandler<CoreWebView2NavigationCompletedEventArgs> NavigationCompleted;
 
@@ -150,6 +155,9 @@ namespace Microsoft.Web.WebView2.Core
         // A refused page load shows the filter's empty answer in place of the page.
         private async Task LoadAsync(string url, ulong id)
         {
+            var started = new TaskCompletionSource<bool>();
+            Post(() => { NavigationStarting?.Invoke(this, new CoreWebView2NavigationStartingEventArgs()); started.TrySetResult(true); });
+            await started.Task.ConfigureAwait(false);
             IDocument doc = null;
             var blocked = IsBlocked(url, true);
             if (blocked) doc = await _context.OpenNewAsync(url).ConfigureAwait(false);
