@@ -15,6 +15,7 @@ namespace Obsalin
         public string DetailDataNotFound { get; set; } = "detail data not found";
         public string DuplicateData { get; set; } = "duplicate data";
         public string GetDetail { get; set; } = "Get detail";
+        public string GetList { get; set; } = "Get list";
         public string GoToPage { get; set; } = "Go to page";
         public string LinkNextPageNotFound { get; set; } = "The link to the next page was not found.";
         public string NoResultStop { get; set; } = "No result found, the search has stopped.";

@@ -146,7 +146,7 @@ namespace Obsalin
 
                     if (!Result.DraftDatas.Any())
                         Result.DraftDatas = Result.Datas.ToList();
-                    if (Result.Datas.Any())
+                    if (dt.Any())
                     {
                         Result.Datas = dt;
                         Result.AdaPerubahan = true;
@@ -191,7 +191,7 @@ namespace Obsalin
 
                         if (!Result.DraftDatas.Any())
                             Result.DraftDatas = Result.Datas.ToList();
-                        if (Result.Datas.Any())
+                        if (dt.Any())
                         {
                             Result.Datas = dt;
                             Result.AdaPerubahan = true;
@@ -325,7 +325,7 @@ namespace Obsalin
             });
             try
             {
-                Log.Datas.TryAdd(new Log()
+                if (Log.Datas != Session.Logs) Log.Datas.TryAdd(new Log()
                 {
                     Message = Message,
                     Type = Type,

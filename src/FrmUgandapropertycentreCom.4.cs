@@ -164,7 +164,8 @@ namespace Obsalin
                             }
                         }
 
-                        await Browser.NavigateAndWaitAsync(DetailUrl, 30000);
+                        if (Uri.IsWellFormedUriString(DetailUrl, UriKind.Absolute))
+                            await Browser.NavigateAndWaitAsync(DetailUrl, 30000);
 
                         await Task.Delay(3000);
 
@@ -181,7 +182,7 @@ namespace Obsalin
 
                         step = 15;
 
-                        Dt.Country = "AE";
+                        Dt.Country = "UG";
 
                         Dt.Search = Session.SearchKeyword;
 
@@ -263,7 +264,7 @@ namespace Obsalin
 
                             Result.AddData(Dt);
 
-                            Session.LastUpdate = DateTime.Now;
+                            Session.LastUpdate = DateTime.UtcNow;
                             SaveSession(false);
 
                             ((dynamic)FrmMenu).CallMethod(Account, Result.Datas.Count.ToString());
@@ -298,7 +299,7 @@ namespace Obsalin
                 StopScrape();
                 timerSaveSetting.Enabled = false;
                 Session.LastProcess = "";
-                Session.LastUpdate = DateTime.Now;
+                Session.LastUpdate = DateTime.UtcNow;
                 SaveSession(false);
 
                 step = 24;
@@ -330,6 +331,7 @@ namespace Obsalin
             catch (Exception ex)
             {
                 AddLog(String.Format("{0}://:{1}", step, ex.Message), global::Module1.SERT("ᄭᄚᄚᄇᄚ", 1396117864), true);
+                StopScrape();
             }
         }
     }

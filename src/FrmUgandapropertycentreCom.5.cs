@@ -100,7 +100,7 @@ namespace Obsalin
 
 				#endregion
 
-				Session.LastUpdate = DateTime.Now;
+				Session.LastUpdate = DateTime.UtcNow;
 
 			}
 			catch (Exception ex)

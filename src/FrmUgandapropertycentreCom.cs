@@ -128,8 +128,8 @@ namespace Obsalin
                     : SaveToList.Text;
                 string Category__id = SaveToList.SelectedValue;
 
-                string QData = $@"p=createOrUpdateCategory&category_id={Category__id}&account_id={Account.Id}&app=cartas&v=202211&Category={Value}&CategoryType={Session.Category}&CategoryMember=0&IsDefault=0";
-                if (Category__id != "0") QData = $@"p=createOrUpdateCategory&category_id={Category__id}&account_id={Account.Id}&app=cartas&v=202211&Category={Value}&CategoryType={Session.Category}&CategoryMember=0";
+                string QData = $@"p=createOrUpdateCategory&category_id={Category__id}&account_id={Account.Id}&app=cartas&v=202211&Category={Uri.EscapeDataString(Value)}&CategoryType={Session.Category}&CategoryMember=0&IsDefault=0";
+                if (Category__id != "0") QData = $@"p=createOrUpdateCategory&category_id={Category__id}&account_id={Account.Id}&app=cartas&v=202211&Category={Uri.EscapeDataString(Value)}&CategoryType={Session.Category}&CategoryMember=0";
                 await Http.SendData(QUrl, QData);
             }
             catch (Exception ex)
@@ -468,7 +468,7 @@ namespace Obsalin
 
         private async void StartScrape()
         {
-            Session.TargetLimit = Convert.ToInt32(LimitResults.Text);
+            if (int.TryParse(LimitResults.Text, out var limit)) Session.TargetLimit = limit;
             DoScrape(true);
         }
 
@@ -486,7 +486,7 @@ namespace Obsalin
             {
                 Log?.Invoke(Log.IsRUNNING);
 
-                if (Browser != null || Browser?.WebView != null)
+                if (Browser != null && Browser?.WebView != null)
                 {
                     if (Browser.WebView.InvokeRequired)
                     {
@@ -496,6 +496,8 @@ namespace Obsalin
                                 SaveToMyObsaLin();
                         });
                     }
+                    else if (SaveData)
+                        SaveToMyObsaLin();
                 }
             }
             catch (Exception ex)
@@ -517,7 +519,7 @@ namespace Obsalin
 
                 var settings = UrlUtama + CB.m.HOCG;
                 var result = Http.FilteringChar(Http.PostResponse(settings, null));
-                var scriptToInject = $@"var n1 = ""{dataUrl}"",n2 = ""q=getSettingsAddOn&md5Pass=YOUR_PASSWORD_HASH&md5Email=YOUR_EMAIL_HASH&accountCode={Account.Code}"";let sData = localStorage.getItem(""{Session.Peringkat}.data"");if(!sData){{new FormSetting($('.product-list-wrapper'));FormSetting.updateDataFromLocalStorage();var sData = localStorage.getItem(""{Session.Peringkat}.data"");}}$.post(n1, n2, function(res){{let d;if(res.includes(""currentSetting.enableAddToObsaLin"")){{d=res;}} else{{const d1 = res;const sJSON = d1.split(""|"")[1];const Homes_including = JSON.parse(sJSON).not_update_data.Homesandproperties;const Estates_including = JSON.parse(sJSON).not_update_data.Estates;const Props_including = JSON.parse(sJSON).not_update_data.Properties;if(window.location.href.contains(""homes-and-properties"") && Homes_including === 1){{d={noData};}} else if(window.location.href.contains(""estates"") && Estates_including === 1){{d={noData};}} else if(window.location.href.contains(""properties"") && Props_including === 1){{d={noData};}} else{{d=res}}}}let arrRes = d.split(""|"");qgh(""{pn}"",""{dU}"",arrRes,""{Account.Code}"");}});";
+                var scriptToInject = $@"var n1 = ""{dataUrl}"",n2 = ""q=getSettingsAddOn&md5Pass=YOUR_PASSWORD_HASH&md5Email=YOUR_EMAIL_HASH&accountCode={Account.Code}"";var sData = localStorage.getItem(""{Session.Peringkat}.data"");if(!sData){{new FormSetting($('.product-list-wrapper'));FormSetting.updateDataFromLocalStorage();var sData = localStorage.getItem(""{Session.Peringkat}.data"");}}$.post(n1, n2, function(res){{let d;if(res.includes(""currentSetting.enableAddToObsaLin"")){{d=res;}} else{{const d1 = res;const sJSON = d1.split(""|"")[1];const Homes_including = JSON.parse(sJSON).not_update_data.Homesandproperties;const Estates_including = JSON.parse(sJSON).not_update_data.Estates;const Props_including = JSON.parse(sJSON).not_update_data.Properties;if(window.location.href.includes(""homes-and-properties"") && Homes_including === 1){{d=""{string.Join("|", noData)}"";}} else if(window.location.href.includes(""estates"") && Estates_including === 1){{d=""{string.Join("|", noData)}"";}} else if(window.location.href.includes(""properties"") && Props_including === 1){{d=""{string.Join("|", noData)}"";}} else{{d=res}}}}let arrRes = d.split(""|"");qgh(""{pn}"",""{dU}"",arrRes,""{Account.Code}"");}});";
                 if (wv.InvokeRequired is true)
                 {
                     await wv.InvokeAsync(new Action(async () =>
@@ -558,52 +560,58 @@ namespace Obsalin
             {
                 query = query
             };
-            dynamic result = Http.PostResponse(httpUrl, data);
-
-            string sValue = SaveToList.SelectedValue;
-            int iIndex = SaveToList.SelectedIndex;
-
-            AddLog($@"Full Response: {result}", "ℹ️", IsDebug.Checked);
-
-            // Check for null or error status
-            if (result == null)
-            {
-                AddLog("API returned null response", "⚠️", true);
-                return;
-            }
-
-            // Check status first
-            if (result.status == "-1")
-            {
-                AddLog($@"API Error: {result.Message}", "❌", true);
-                return;
-            }
-
-            // Safe access to Data property
-            var dataList = result.Data;
-            if (dataList == null)
-            {
-                AddLog("No data available in API response", "⚠️", true);
-                return;
-            }
-
-            AddLog($@"Categories data: {dataList}", "ℹ️", IsDebug.Checked);
-
+            // The list and its buttons are usable again whatever the answer.
             try
             {
-                SaveToList.DataBind(dataList, "Category", "Category_ID", "ParentID", false, "ParentID = '-1'");
-                SaveToList.SelectedValue = iIndex > 0 ? sValue : 0;
-            }
-            catch (Exception ex)
-            {
-                AddLog($@"Error binding data to SaveToList: {ex.Message}", "❌", true);
-                return;
-            }
+                dynamic result = Http.PostResponse(httpUrl, data);
 
-            BtnAddList.Enabled = true;
-            BtnRefreshList.Enabled = true;
-            SaveToList.Enabled = true;
-            Waiting.Visible = false;
+                string sValue = SaveToList.SelectedValue;
+                int iIndex = SaveToList.SelectedIndex;
+
+                AddLog($@"Full Response: {result}", "ℹ️", IsDebug.Checked);
+
+                // Check for null or error status
+                if (result == null)
+                {
+                    AddLog("API returned null response", "⚠️", true);
+                    return;
+                }
+
+                // Check status first
+                if (result.status == "-1")
+                {
+                    AddLog($@"API Error: {result.Message}", "❌", true);
+                    return;
+                }
+
+                // Safe access to Data property
+                var dataList = result.Data;
+                if (dataList == null)
+                {
+                    AddLog("No data available in API response", "⚠️", true);
+                    return;
+                }
+
+                AddLog($@"Categories data: {dataList}", "ℹ️", IsDebug.Checked);
+
+                try
+                {
+                    SaveToList.DataBind(dataList, "Category", "Category_ID", "ParentID", false, "ParentID = '-1'");
+                    SaveToList.SelectedValue = iIndex > 0 ? sValue : 0;
+                }
+                catch (Exception ex)
+                {
+                    AddLog($@"Error binding data to SaveToList: {ex.Message}", "❌", true);
+                    return;
+                }
+            }
+            finally
+            {
+                BtnAddList.Enabled = true;
+                BtnRefreshList.Enabled = true;
+                SaveToList.Enabled = true;
+                Waiting.Visible = false;
+            }
         }
 
         public async void Start()

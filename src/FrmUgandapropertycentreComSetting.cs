@@ -144,7 +144,7 @@ namespace Obsalin
             this.IsSaveOnlyHasPhone.Text = ct.IsSaveOnlyHasPhone;
 
             this.LblInterval.Text = ct.Interval;
-            this.LblIntervalList.Text = ct.GetDetail;
+            this.LblIntervalList.Text = ct.GetList;
             this.LblIntervalNextPage.Text = ct.NextPage;
             this.LblIntervalDetail.Text = ct.GetDetail;
             this.LblSecond1.Text = ct.Seconds;

@@ -84,9 +84,11 @@ namespace Tests
                 try
                 {
                     form.UrlUtama = server.Server.BaseUrl + "/missing";
-                    var refresh = form.SetDataList();
-                    Assert.True(Ui.Pump(() => refresh.IsCompleted));
-                    Assert.Contains(Ui.Logs(form), l => l.Message.StartsWith("API Error:"));
+                    Ui.Field<UISymbolButton>(form, "BtnRefreshList").PerformClick();
+                    Assert.True(Ui.Pump(() => Ui.Logs(form).Any(l => l.Message.StartsWith("API Error:"))));
+                    Assert.True(Ui.Field<UISymbolButton>(form, "BtnRefreshList").Enabled && Ui.Field<UISymbolButton>(form, "BtnAddList").Enabled);
+                    Assert.True(Ui.Field<UIComboTreeView>(form, "SaveToList").Enabled);
+                    Assert.False(Ui.Field<UIProgressIndicator>(form, "Waiting").Visible);
                 }
                 finally { form.Close(); }
             }

@@ -70,6 +70,9 @@ namespace Tests
             Assert.Equal(new[] { "B" }, Column(grid, "Name"));
             filter.Text = "";
             Assert.Equal(new[] { "A", "B" }, Column(grid, "Name"));
+            filter.Text = "Nowhere";
+            filter.Text = "Kampala";
+            Assert.Equal(new[] { "A" }, Column(grid, "Name"));
         });
 
         [Fact]

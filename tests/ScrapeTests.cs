@@ -30,7 +30,7 @@ namespace Tests
             return root;
         }
 
-        private static void Start(FrmUgandapropertycentreCom form, int limit)
+        private static void Start(FrmUgandapropertycentreCom form, object limit)
         {
             var cfg = Ui.Field<AppSession>(form, "Session").Cfg;
             cfg.IntervalListMax = cfg.IntervalNextPageMax = cfg.IntervalDetailMax = 1;
@@ -77,7 +77,8 @@ namespace Tests
         {
             Ui.WithWindow((form, menu) =>
             {
-                Start(form, 2);
+                Ui.Field<UITextBox>(form, "LimitResults").Text = "2";
+                Start(form, ""); // an emptied field keeps the last limit
                 Ui.Answer(DialogResult.OK);
                 Assert.True(Ui.Pump(() => Lines(form, form.ToolName).Any(), 60000));
                 Assert.Empty(Lines(form, "[Go to page]"));
@@ -122,6 +123,20 @@ namespace Tests
                 Assert.True(Ui.Pump(() => Lines(form, done).Length == 2, 90000));
                 Assert.Empty(Lines(form, "Reached the end of the list."));
                 Assert.Equal(4, Lines(form, "Get detail").Length);
+            });
+        }
+
+        [Fact]
+        public void APageThatFailsEndsTheRun()
+        {
+            Ui.WithWindow((form, menu) =>
+            {
+                var session = Ui.Field<AppSession>(form, "Session");
+                session.Targets.Add(new LeadTarget("1", "House 1", "http://[bad/", form.ToolCode, ""));
+                session.LastProcess = "Detail";
+                Ui.Call(form, "FrmWithScriptCallBack_Load");
+                Assert.True(Ui.Pump(() => Lines(form, "3://:").Any()));
+                AssertIdle(form);
             });
         }
 

@@ -51,7 +51,7 @@ namespace Tests
             Assert.Same(restored.Logs, Ui.Field<AxLog>(form, "Log").Datas);
             Assert.Contains(restored.Logs, l => l.Message.StartsWith("Sudah dapat digunakan"));
             Assert.True(Ui.Pump(() => restored.Logs.Any(l => l.Message.StartsWith(form.ToolName)), 45000));
-            Assert.Contains(restored.Logs, l => l.Message == "Get detailHouse 1 [1/1]");
+            Assert.Single(restored.Logs, l => l.Message == "Get detailHouse 1 [1/1]");
         });
 
         [Fact]
@@ -71,6 +71,25 @@ namespace Tests
             Tick(form, "timerSaveToDb", () => log.Datas.Any(l => l.Message.StartsWith("result: [")));
             Assert.Contains(log.Datas, l => l.Message.StartsWith("dataUrl: "));
         });
+
+        [Fact]
+        public void SavingOnAPageTheToolLeavesOutHandsOnNoData()
+        {
+            var site = Path.Combine(Path.GetTempPath(), "obsalin-site-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(site, "homes-and-properties"));
+            File.WriteAllText(Path.Combine(site, "homes-and-properties", "index.html"), "<html><body><script>" +
+                "var localStorage = { getItem: function (key) { return 'saved'; } };" +
+                "var $ = { post: function (url, data, done) { done('0|{\"not_update_data\":{\"Homesandproperties\":1,\"Estates\":0,\"Properties\":0}}'); } };" +
+                "function qgh(pn, url, data, code) { document.title = data.length + ':' + data.join(','); }</script></body></html>");
+            Ui.WithWindow((form, menu) =>
+            {
+                var browser = Ui.Field<AxBrowser>(form, "Browser");
+                var page = browser.NavigateAndWaitAsync(form.UrlUtama + "/homes-and-properties/", 10000);
+                Assert.True(Ui.Pump(() => page.IsCompleted));
+                form.SaveToMyObsaLin();
+                Assert.True(Ui.Pump(() => browser.WebView.CoreWebView2.ExecuteScriptAsync("document.title").Result == "\"2:,\""));
+            }, site);
+        }
 
         [Fact]
         public void StartRefusesWithoutALicence() => Run((form, folder) =>

@@ -63,6 +63,7 @@ namespace Tests
             Assert.Equal("Uganda (+256)", cfg.PhoneFormat);
             Assert.Equal("77", cfg.FilterPhoneInitial);
             Assert.Equal(9, cfg.IntervalDetailMax);
+            Assert.True(Ui.Pump(() => Ui.Field<AxLog>(form, "Log").Datas.Any(l => l.Message.StartsWith("dataUrl: "))));
         });
 
         [Fact]
