@@ -98,10 +98,10 @@ namespace Obsalin
             LblPhoneFormat.Location = new Point(28, 146);
             PhoneFormat.Items.AddRange(App.PhoneFormats);
 
-            InitializeComponentPart2();
-            InitializeComponentPart4();
-            InitializeComponentPart5();
-            InitializeComponentPart6();
+            InitializePasswordAndPhoneFormat();
+            InitializeLoginAndDetailInterval();
+            InitializeIntervals();
+            InitializeFiltersAndForm();
         }
     }
 }

@@ -6,7 +6,7 @@ namespace Obsalin
     partial class FrmUgandapropertycentreComSetting
     {
 
-        private void InitializeComponentPart2()
+        private void InitializePasswordAndPhoneFormat()
         {
             this.LblPhoneFormat.Name = "_框架_号码格式说明";
             this.LblPhoneFormat.Size = new System.Drawing.Size(160, 23);

@@ -6,7 +6,7 @@ namespace Obsalin
 {
     public partial class FrmUgandapropertycentreComSetting : global::Sunny.UI.UIEditForm
     {
-        private void InitializeComponentPart4()
+        private void InitializeLoginAndDetailInterval()
         {
             this.PhoneFormat.ItemSelectBackColor = Color.FromArgb(0, 190, 172);
             this.PhoneFormat.ItemSelectForeColor = Color.FromArgb(238, 251, 250);

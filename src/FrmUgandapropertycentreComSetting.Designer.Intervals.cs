@@ -5,7 +5,7 @@ namespace Obsalin
 {
     public partial class FrmUgandapropertycentreComSetting
     {
-        private void InitializeComponentPart5()
+        private void InitializeIntervals()
         {
             IntervalDetailMin.ScrollBarColor = Color.FromArgb(0, 190, 172);
             IntervalDetailMin.ShowText = false;

@@ -3,7 +3,7 @@ namespace Obsalin
     partial class FrmUgandapropertycentreComSetting
     {
 
-        private void InitializeComponentPart6()
+        private void InitializeFiltersAndForm()
         {
             ((Sunny.UI.UIUserControl)(IntervalListMax)).ZoomScaleRect = new System.Drawing.Rectangle(0, 0, 0, 0);
             ((System.Windows.Forms.Control)(LblSecond1)).Font = new System.Drawing.Font(global::Module1.SERT("", 406067913), 12F);
