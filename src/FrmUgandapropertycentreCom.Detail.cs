@@ -10,7 +10,7 @@ namespace Obsalin
 {
     public partial class FrmUgandapropertycentreCom : FrmWithCallBack
     {
-        private async Task CarregarPaginaPropertyCentreComSandaraEstado()
+        private async Task VisitTargets()
         {
             var step = 0;
 
@@ -34,9 +34,9 @@ namespace Obsalin
 
                 step = 2;
 
-                var dados = Session.Targets.ToList();
+                var targets = Session.Targets.ToList();
 
-                foreach (var link in dados)
+                foreach (var link in targets)
                 {
                     if (!Session.IsProcessing) return;
 
@@ -244,13 +244,13 @@ namespace Obsalin
 
                         step = 7;
 
-                        var RegistroRepetido = Result.Datas.Where(x => (
+                        var duplicate = Result.Datas.Where(x => (
                             x.Name == Dt.Name &&
                             x.Phone == Dt.Phone &&
                             x.Phone2 == Dt.Phone2 &&
                             x.Email == Dt.Email)).FirstOrDefault();
 
-                        if (RegistroRepetido != null)
+                        if (duplicate != null)
                         {
                             AddLog(String.Format("{0}://:{1} >> {2}", step, Dt.Url, BaseConfig<CT>.Current.DuplicateData), global::Module1.SERT("臾臙臑臘", 628523447), true);
 

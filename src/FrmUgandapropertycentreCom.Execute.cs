@@ -15,40 +15,40 @@ namespace Obsalin
 
         protected override async Task Execute()
         {
-            int posx = 0;
+            int step = 0;
             try
             {
-                posx = 1;
+                step = 1;
                 Session.LastProcess = $"";
-                posx = 2;
+                step = 2;
 
                 if (Session.IsStopScroll == false) // 루프도중 중지버튼 입력됬을때 스크롤하지 않음
                 {
-                    posx = 3;
-                    var a = new RandomGenerator().RandomNumber(Session.Cfg.IntervalListMin, Session.Cfg.IntervalListMax);
-                    ShowWaiting(a);
-                    await Task.Delay(a * 1000);
+                    step = 3;
+                    var waitTime = new RandomGenerator().RandomNumber(Session.Cfg.IntervalListMin, Session.Cfg.IntervalListMax);
+                    ShowWaiting(waitTime);
+                    await Task.Delay(waitTime * 1000);
 
-                    posx = 6;
+                    step = 6;
                     var responseList = await WebView2Helper.FindElementSafe(Driver, SERT("ḺḺṥṎṶṺṻṡṴṼṻṦḽṡṰṭṡḽḼḹḲṢṰḵṶṺṠṹṱḵṻṺṡḲḼṈ", 264576533), true);
 
                     // 상품리스트 데이터가 없으면 중지
                     if (responseList != null)
                     {
-                        posx = 7;
+                        step = 7;
                         StopScrape();
                         AddLog(BaseConfig<CT>.Current.NoResultStop, SERT("Õòúó", 410386588), true);
                         ShowWarningDialog(BaseConfig<CT>.Current.NoResultStop, true);
                         return;
                     }
 
-                    posx = 11;
+                    step = 11;
                     // 상품상세 찾기
                     var responseDetail = await WebView2Helper.FindElementSafe(Driver, "//div[contains(@id,'submissionApprovalDetails')]", true);
 
                     if (responseDetail == null)
                     {
-                        posx = 12;
+                        step = 12;
                         Session.IsStopScroll = true;
                         AddLog(BaseConfig<CT>.Current.ReachedLimitList, SERT("砻砜研砝", 652048498), true);
                         await GetList();
@@ -56,10 +56,10 @@ namespace Obsalin
                         return;
                     }
 
-                    posx = 13;
+                    step = 13;
                     if (Session.ScrollKe > 1000)
                     {
-                        posx = 11;
+                        step = 11;
                         Session.IsStopScroll = true;
                         AddLog($"{BaseConfig<CT>.Current.ReachedLimitScroll} [{Session.ScrollKe}]", SERT("鎘鎿鎷鎾", 1262785489), true);
                         await GetList();
@@ -71,7 +71,7 @@ namespace Obsalin
                     if (Session.IsProcessing == false)
                         return;
 
-                    posx = 12;
+                    step = 12;
                     if (responseDetail != null)
                     {
                         await responseDetail.ScrollIntoViewIfNeededAsync();
@@ -79,32 +79,32 @@ namespace Obsalin
                     responseDetail = null;
                 }
 
-                posx = 13;
+                step = 13;
                 var ret = await GetList();
-                var listCout = ret.Count!;
+                var listCount = ret.Count!;
 
-                if (Session.IsDebug) AddLog($"{Session.Page} Page , Count: {listCout}, Targets: {Session.Targets.Count}", SERT("媲媕媝媔", 683629307), true);
+                if (Session.IsDebug) AddLog($"{Session.Page} Page , Count: {listCount}, Targets: {Session.Targets.Count}", SERT("媲媕媝媔", 683629307), true);
 
-                posx = 14;
+                step = 14;
 
                 // item이 1개이상
-                if (listCout > 0)
+                if (listCount > 0)
                 {
-                    posx = 15;
+                    step = 15;
                     await GetList();
 
                     if (Session.IsProcessing == false)
                         return;
 
                     //포커스를 맞추기위해서 강제로 앞아이템 한개의 위치로
-                    posx = 16;
+                    step = 16;
 
                     if (ret.LastOrDefault() != null)
                     {
                         await ret.LastOrDefault()!.ScrollIntoViewIfNeededAsync();
                     }
 
-                    posx = 17;
+                    step = 17;
                     //스크롤을 중지하고 상품상세 확인
                     if (Session.Targets.Count >= Session.TargetLimit)
                     {
@@ -115,7 +115,7 @@ namespace Obsalin
                     }
 
                     //다음페이지가 있는지
-                    posx = 18;
+                    step = 18;
                     var responseNextPage = await WebView2Helper.FindElementSafe(Driver!, "//li[@class='next']/a/span[contains(text(),'Next Page')]", true);
                     if (responseNextPage == null)
                     {
@@ -124,23 +124,23 @@ namespace Obsalin
                         return;
                     }
 
-                    posx = 20;
-                    if (listCout >= 3)
+                    step = 20;
+                    if (listCount >= 3)
                     {
                         Session.Page = Session.Page + 1;
                         Session.ScrollKe = 1;
-                        posx = 21;
+                        step = 21;
                         if (responseNextPage != null)
                         {
-                            posx = 22;
-                            var a = new RandomGenerator().RandomNumber(Session.Cfg.IntervalNextPageMin, Session.Cfg.IntervalNextPageMax);
-                            ShowWaiting(a);
-                            await Task.Delay(a * 1000);
+                            step = 22;
+                            var waitTime = new RandomGenerator().RandomNumber(Session.Cfg.IntervalNextPageMin, Session.Cfg.IntervalNextPageMax);
+                            ShowWaiting(waitTime);
+                            await Task.Delay(waitTime * 1000);
 
                             if (Session.IsProcessing == false)
                                 return;
 
-                            posx = 23;
+                            step = 23;
                             AddLog($"[{BaseConfig<CT>.Current.GoToPage}] {Session.Page}", SERT("瓋瓬瓤瓭", 894923906), true);
 
                             await responseNextPage.ScrollIntoViewIfNeededAsync();
@@ -149,12 +149,12 @@ namespace Obsalin
 
                             await Task.Delay(3000);
 
-                            posx = 24;
+                            step = 24;
 
                             // 스크롤하고 작업이 완료됫고, 다음 요청까지 지정된 시간만큼 대기상태
-                            var a2 = new RandomGenerator().RandomNumber(Session.Cfg.IntervalNextPageMin, Session.Cfg.IntervalNextPageMax);
-                            ShowWaiting(a2);
-                            await Task.Delay(a2 * 1000);
+                            var waitTimeAfterClick = new RandomGenerator().RandomNumber(Session.Cfg.IntervalNextPageMin, Session.Cfg.IntervalNextPageMax);
+                            ShowWaiting(waitTimeAfterClick);
+                            await Task.Delay(waitTimeAfterClick * 1000);
                         }
                         else
                         {
@@ -170,13 +170,13 @@ namespace Obsalin
                 }
 
                 // 중지항목이 없는경우 다음페이지로 이동
-                posx = 25;
+                step = 25;
                 if (Session.IsStopScroll == false)
                     ScrollAndNextPage();
             }
             catch (Exception ex)
             {
-                AddLog(string.Format(SERT("ḵḅḔḉḊḊḧḈḂḨḃḞḒḶḇḁḃṆḕḒḃḖṆḝṖḛṆṜṆḝṗḛ", 417406566), posx, ex.Message), SERT("\uE1F8\uE1CF\uE1CF\uE1D2\uE1CF", 1875763645), true);
+                AddLog(string.Format(SERT("ḵḅḔḉḊḊḧḈḂḨḃḞḒḶḇḁḃṆḕḒḃḖṆḝṖḛṆṜṆḝṗḛ", 417406566), step, ex.Message), SERT("\uE1F8\uE1CF\uE1CF\uE1D2\uE1CF", 1875763645), true);
                 StopScrape();
             }
         }

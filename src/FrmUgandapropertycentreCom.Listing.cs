@@ -19,17 +19,17 @@ namespace Obsalin
 
 		public async Task<List<HtmlElement>> LeadsByElements()
 		{
-			int count = 0;
+			int step = 0;
 			
 			List<HtmlElement> l = new List<HtmlElement>();
 
             try
             {
-                count = 1;
+                step = 1;
 
 				Session.LastProcess = "";
 				LstStr.Clear();
-                count = 2;				
+                step = 2;				
 
 				await Driver.WaitElementsSafe("[class*='Search_searchResult'] > div > div[class*='Search_propertyArea']", true, 30000);
 				var x = await Driver.WaitElementsSafe("[href*='/for-sale/detail/']", true, 30000);
@@ -47,7 +47,7 @@ namespace Obsalin
 					}
 				}
 
-				count = 3;
+				step = 3;
 				if(l.Count == 0)
 				{
                     AddLog(BaseConfig<CT>.Current.NoResultStop, "由于没有搜索到结果，本次搜索已终止！", true);
@@ -58,38 +58,38 @@ namespace Obsalin
 				#region check id
 
 				
-				count = 4;
+				step = 4;
 				int index = 0;
 				foreach (var itemX in l)
 				{
-                    count = 5;
+                    step = 5;
                     if (Session.Targets.Count >= Session.TargetLimit)
                     { break; }
-                    count = 6;
-                    string detailHref = "";
+                    step = 6;
+                    string detailName = "";
 					string html = LstStr[index];
 					var r = Parser.ParseDocument(html);
 					index = index + 1;
 
-					count = 7;
+					step = 7;
 					var all = r.GetElementsByTagName("a");
 					if (all.Length > 0)
 					{
-						count = 8;
+						step = 8;
 						string detailUrl = $"{UrlUtama}{all[0].GetAttribute("href")}";
-						count = 9;
+						step = 9;
 						var aTime = await itemX.QuerySelectorAsync("time");
 						if (aTime != null)
 						{
-							detailHref = await aTime.GetTextContentAsync();
+							detailName = await aTime.GetTextContentAsync();
 						}
-						count = 10;
-						if (!string.IsNullOrEmpty(detailHref))
+						step = 10;
+						if (!string.IsNullOrEmpty(detailName))
 						{
 	                        var ti = new TempId() { ExtId = detailUrl.SplitLast("-", false).GetBefore("/") };
 	                        if(Session.Targets.Where(ti.IsExist).Count() == 0)
 							{
-	                            Session.Targets.Add(new LeadTarget(ti.ExtId, detailHref, detailUrl, ToolCode, Session.SearchKeyword));
+	                            Session.Targets.Add(new LeadTarget(ti.ExtId, detailName, detailUrl, ToolCode, Session.SearchKeyword));
 	                        }
 	                        
 						}
@@ -105,7 +105,7 @@ namespace Obsalin
 			}
 			catch (Exception ex)
 			{
-                AddLog(String.Format("{0}::{1}", count, ex.Message), "LeadsByElements", true);
+                AddLog(String.Format("{0}::{1}", step, ex.Message), "LeadsByElements", true);
 			}
 
 			return l;

@@ -20,7 +20,7 @@ namespace Obsalin
 
         private Task<List<HtmlElement>> GetList() => LeadsByElements();
 
-        private async void GetDetail() => await CarregarPaginaPropertyCentreComSandaraEstado();
+        private async void GetDetail() => await VisitTargets();
 
         private async void ScrollAndNextPage() => await Execute();
 

@@ -126,10 +126,10 @@ namespace Obsalin
                 string Value = SaveToList.SelectedValue == SaveToList.Text
                     ? $@"{Category.Text}{(IsDebug.Checked ? " (DEBUG)" : "")}"
                     : SaveToList.Text;
-                string Category__id = SaveToList.SelectedValue;
+                string categoryId = SaveToList.SelectedValue;
 
-                string QData = $@"p=createOrUpdateCategory&category_id={Category__id}&account_id={Account.Id}&app=cartas&v=202211&Category={Uri.EscapeDataString(Value)}&CategoryType={Session.Category}&CategoryMember=0&IsDefault=0";
-                if (Category__id != "0") QData = $@"p=createOrUpdateCategory&category_id={Category__id}&account_id={Account.Id}&app=cartas&v=202211&Category={Uri.EscapeDataString(Value)}&CategoryType={Session.Category}&CategoryMember=0";
+                string QData = $@"p=createOrUpdateCategory&category_id={categoryId}&account_id={Account.Id}&app=cartas&v=202211&Category={Uri.EscapeDataString(Value)}&CategoryType={Session.Category}&CategoryMember=0&IsDefault=0";
+                if (categoryId != "0") QData = $@"p=createOrUpdateCategory&category_id={categoryId}&account_id={Account.Id}&app=cartas&v=202211&Category={Uri.EscapeDataString(Value)}&CategoryType={Session.Category}&CategoryMember=0";
                 await Http.SendData(QUrl, QData);
             }
             catch (Exception ex)

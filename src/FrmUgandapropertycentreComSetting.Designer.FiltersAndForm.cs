@@ -126,7 +126,7 @@ namespace Obsalin
             ((System.Windows.Forms.Control)(this)).Text = global::Module1.SERT("", 1046511997);
             base.TitleColor = global::System.Drawing.Color.FromArgb(0, 190, 172);
             base.ZoomScaleRect = new System.Drawing.Rectangle(15, 15, 520, 362);
-            ((System.Windows.Forms.Form)this).Load += FrmZooplaCoUkSetting_Load;
+            ((System.Windows.Forms.Form)this).Load += FrmUgandapropertycentreComSetting_Load;
             ((System.Windows.Forms.Control.ControlCollection)(((System.Windows.Forms.Control)(this)).Controls)).SetChildIndex((System.Windows.Forms.Control)(Tab1), 0);
             ((System.Windows.Forms.Control.ControlCollection)(((System.Windows.Forms.Control)(this)).Controls)).SetChildIndex((System.Windows.Forms.Control)(pnlBtm), 0);
             ((System.Windows.Forms.Control)(pnlBtm)).ResumeLayout(false);

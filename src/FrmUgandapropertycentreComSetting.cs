@@ -69,7 +69,7 @@ namespace Obsalin
             if (SdhInit) SetFilterPhoneInitial();
         }
 
-        private void FrmZooplaCoUkSetting_Load(object sender, System.EventArgs e)
+        private void FrmUgandapropertycentreComSetting_Load(object sender, System.EventArgs e)
         {
             this.SetCfg(Session.Cfg);
             this.SdhInit = true;
