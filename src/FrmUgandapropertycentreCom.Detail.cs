@@ -309,7 +309,7 @@ namespace Obsalin
 
                 while (Progress < MaxWait / 100)
                 {
-                    var count = Result.Datas.Where(x => x.Progres < 2).Count();
+                    var count = Result.Datas.Where(x => x.Progres < ProcessProgress.Finish).Count();
 
                     if (count == 0) break;
 

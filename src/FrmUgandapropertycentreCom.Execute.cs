@@ -81,7 +81,7 @@ namespace Obsalin
 
                 step = 13;
                 var ret = await GetList();
-                var listCount = ret.Count!;
+                var listCount = ret.Count;
 
                 if (Session.IsDebug) AddLog($"{Session.Page} Page , Count: {listCount}, Targets: {Session.Targets.Count}", SERT("媲媕媝媔", 683629307), true);
 
@@ -101,7 +101,7 @@ namespace Obsalin
 
                     if (ret.LastOrDefault() != null)
                     {
-                        await ret.LastOrDefault()!.ScrollIntoViewIfNeededAsync();
+                        await ret.LastOrDefault().ScrollIntoViewIfNeededAsync();
                     }
 
                     step = 17;
@@ -116,7 +116,7 @@ namespace Obsalin
 
                     //다음페이지가 있는지
                     step = 18;
-                    var responseNextPage = await WebView2Helper.FindElementSafe(Driver!, "//li[@class='next']/a/span[contains(text(),'Next Page')]", true);
+                    var responseNextPage = await WebView2Helper.FindElementSafe(Driver, "//li[@class='next']/a/span[contains(text(),'Next Page')]", true);
                     if (responseNextPage == null)
                     {
                         Session.IsStopScroll = true;

@@ -32,9 +32,7 @@ namespace Obsalin
                 step = 2;				
 
 				await Driver.WaitElementsSafe("[class*='Search_searchResult'] > div > div[class*='Search_propertyArea']", true, 30000);
-				var x = await Driver.WaitElementsSafe("[href*='/for-sale/detail/']", true, 30000);
-
-				HtmlElement[] lst = x;
+				HtmlElement[] lst = await Driver.WaitElementsSafe("[href*='/for-sale/detail/']", true, 30000);
 				for (int i = 0; i < lst.Length; i++)
 				{
 					var item = lst[i];

@@ -508,7 +508,6 @@ namespace Obsalin
 
         public async void SaveToMyObsaLin()
         {
-            var pn = Browser?.WebView;
             var noData = new List<string> { "", "" };
             try
             {
@@ -519,7 +518,7 @@ namespace Obsalin
 
                 var settings = UrlUtama + CB.m.HOCG;
                 var result = Http.FilteringChar(Http.PostResponse(settings, null));
-                var scriptToInject = $@"var n1 = ""{dataUrl}"",n2 = ""q=getSettingsAddOn&md5Pass=YOUR_PASSWORD_HASH&md5Email=YOUR_EMAIL_HASH&accountCode={Account.Code}"";var sData = localStorage.getItem(""{Session.Peringkat}.data"");if(!sData){{new FormSetting($('.product-list-wrapper'));FormSetting.updateDataFromLocalStorage();var sData = localStorage.getItem(""{Session.Peringkat}.data"");}}$.post(n1, n2, function(res){{let d;if(res.includes(""currentSetting.enableAddToObsaLin"")){{d=res;}} else{{const d1 = res;const sJSON = d1.split(""|"")[1];const Homes_including = JSON.parse(sJSON).not_update_data.Homesandproperties;const Estates_including = JSON.parse(sJSON).not_update_data.Estates;const Props_including = JSON.parse(sJSON).not_update_data.Properties;if(window.location.href.includes(""homes-and-properties"") && Homes_including === 1){{d=""{string.Join("|", noData)}"";}} else if(window.location.href.includes(""estates"") && Estates_including === 1){{d=""{string.Join("|", noData)}"";}} else if(window.location.href.includes(""properties"") && Props_including === 1){{d=""{string.Join("|", noData)}"";}} else{{d=res}}}}let arrRes = d.split(""|"");qgh(""{pn}"",""{dU}"",arrRes,""{Account.Code}"");}});";
+                var scriptToInject = $@"var n1 = ""{dataUrl}"",n2 = ""q=getSettingsAddOn&md5Pass=YOUR_PASSWORD_HASH&md5Email=YOUR_EMAIL_HASH&accountCode={Account.Code}"";var sData = localStorage.getItem(""{Session.Peringkat}.data"");if(!sData){{new FormSetting($('.product-list-wrapper'));FormSetting.updateDataFromLocalStorage();var sData = localStorage.getItem(""{Session.Peringkat}.data"");}}$.post(n1, n2, function(res){{let d;if(res.includes(""currentSetting.enableAddToObsaLin"")){{d=res;}} else{{const d1 = res;const sJSON = d1.split(""|"")[1];const Homes_including = JSON.parse(sJSON).not_update_data.Homesandproperties;const Estates_including = JSON.parse(sJSON).not_update_data.Estates;const Props_including = JSON.parse(sJSON).not_update_data.Properties;if(window.location.href.includes(""homes-and-properties"") && Homes_including === 1){{d=""{string.Join("|", noData)}"";}} else if(window.location.href.includes(""estates"") && Estates_including === 1){{d=""{string.Join("|", noData)}"";}} else if(window.location.href.includes(""properties"") && Props_including === 1){{d=""{string.Join("|", noData)}"";}} else{{d=res}}}}let arrRes = d.split(""|"");qgh(""{wv}"",""{dU}"",arrRes,""{Account.Code}"");}});";
                 if (wv.InvokeRequired is true)
                 {
                     await wv.InvokeAsync(new Action(async () =>
