@@ -1,75 +1,107 @@
 using System.Drawing;
 using System.Windows.Forms;
+using Sunny.UI;
 
 namespace Obsalin
 {
-    partial class FrmUgandapropertycentreComSetting
+    public partial class FrmUgandapropertycentreComSetting
     {
-
-        private void InitializePasswordAndPhoneFormat()
+        /// <summary>
+        /// Creates the controls, sets up those no designer part sets, then runs the parts in their order.
+        /// </summary>
+        private void InitializeComponent()
         {
-            this.LblPhoneFormat.Name = "_框架_号码格式说明";
-            this.LblPhoneFormat.Size = new System.Drawing.Size(160, 23);
-            this.LblPhoneFormat.Style = Sunny.UI.UIStyle.Custom;
-            this.LblPhoneFormat.TabIndex = 64;
-            this.LblPhoneFormat.Text = "";
-            this.LblPhoneFormat.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.LblPhoneFormat.ZoomScaleRect = new System.Drawing.Rectangle(0, 0, 0, 0);
-            
-            this.Password.ButtonFillColor = System.Drawing.Color.FromArgb(0, 190, 172);
-            this.Password.ButtonFillHoverColor = System.Drawing.Color.FromArgb(51, 203, 189);
-            this.Password.ButtonFillPressColor = System.Drawing.Color.FromArgb(0, 152, 138);
-            this.Password.ButtonRectColor = System.Drawing.Color.FromArgb(0, 190, 172);
-            this.Password.ButtonRectHoverColor = System.Drawing.Color.FromArgb(51, 203, 189);
-            this.Password.ButtonRectPressColor = System.Drawing.Color.FromArgb(0, 152, 138);
-            this.Password.Cursor = System.Windows.Forms.Cursors.IBeam;
-            this.Password.Enabled = false;
-            this.Password.FillColor2 = System.Drawing.Color.FromArgb(238, 251, 250);
-            this.Password.Font = new System.Drawing.Font("微软雅黑", 12F);
-            this.Password.Location = new System.Drawing.Point(185, 84);
-            this.Password.Margin = new System.Windows.Forms.Padding(4, 5, 4, 5);
-            this.Password.Maximum = 100D;
-            this.Password.MinimumSize = new System.Drawing.Size(1, 16);
-            this.Password.Name = "_框架_用户密码";
-            this.Password.PasswordChar = '*';
-            this.Password.RectColor = System.Drawing.Color.FromArgb(0, 190, 172);
-            this.Password.ScrollBarColor = System.Drawing.Color.FromArgb(0, 190, 172);
-            this.Password.ShowText = false;
-            this.Password.Size = new System.Drawing.Size(242, 29);
-            this.Password.Style = Sunny.UI.UIStyle.Custom;
-            this.Password.TabIndex = 2;
-            this.Password.TextAlignment = System.Drawing.ContentAlignment.MiddleLeft;
-            this.Password.Watermark = "";
-            this.Password.ZoomScaleRect = new System.Drawing.Rectangle(0, 0, 0, 0);
-            
-            this.LblFilterPhoneInitial.BackColor = System.Drawing.Color.Transparent;
-            this.LblFilterPhoneInitial.Font = new System.Drawing.Font("微软雅黑", 12F);
-            this.LblFilterPhoneInitial.Location = new System.Drawing.Point(28, 175);
-            this.LblFilterPhoneInitial.Name = "_框架_过滤前缀";
-            this.LblFilterPhoneInitial.Size = new System.Drawing.Size(160, 23);
-            this.LblFilterPhoneInitial.Style = Sunny.UI.UIStyle.Custom;
-            this.LblFilterPhoneInitial.TabIndex = 66;
-            this.LblFilterPhoneInitial.Text = "";
-            this.LblFilterPhoneInitial.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.LblFilterPhoneInitial.ZoomScaleRect = new System.Drawing.Rectangle(0, 0, 0, 0);
-            
-            this.LblPassword.Font = new System.Drawing.Font("微软雅黑", 12F);
-            this.LblPassword.Location = new System.Drawing.Point(25, 87);
-            this.LblPassword.Name = "_框架_密码";
-            this.LblPassword.Size = new System.Drawing.Size(153, 23);
-            this.LblPassword.Style = Sunny.UI.UIStyle.Custom;
-            this.LblPassword.TabIndex = 49;
-            this.LblPassword.Text = "";
-            this.LblPassword.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.LblPassword.ZoomScaleRect = new System.Drawing.Rectangle(0, 0, 0, 0);
-            
-            this.PhoneFormat.DataSource = null;
-            this.PhoneFormat.DropDownStyle = Sunny.UI.UIDropDownStyle.DropDownList;
-            this.PhoneFormat.FillColor = System.Drawing.Color.White;
-            this.PhoneFormat.FillColor2 = System.Drawing.Color.FromArgb(238, 251, 250);
-            this.PhoneFormat.FilterMaxCount = 50;
-            this.PhoneFormat.Font = new System.Drawing.Font("微软雅黑", 12F);
-            this.PhoneFormat.ItemHoverColor = System.Drawing.Color.FromArgb(204, 242, 238);
+            Tab1 = new UITabControl();
+            TabOptions = new TabPage();
+            TabFilters = new TabPage();
+            FilterUrls = new UITextBox();
+            LblFilterUrls = new UILabel();
+            LblSecond1 = new UILabel();
+            IntervalListMin = new UITextBox();
+            LblIntervalList = new UILabel();
+            uiLabel11 = new UILabel();
+            IntervalListMax = new UITextBox();
+            uiLabel7 = new UILabel();
+            IntervalNextPageMax = new UITextBox();
+            LblSecond2 = new UILabel();
+            IntervalNextPageMin = new UITextBox();
+            LblIntervalNextPage = new UILabel();
+            uiLabel1 = new UILabel();
+            IntervalDetailMax = new UITextBox();
+            LblSecond3 = new UILabel();
+            IntervalDetailMin = new UITextBox();
+            LblIntervalDetail = new UILabel();
+            BtnReset = new UISymbolButton();
+            Password = new UITextBox();
+            LblPassword = new UILabel();
+            Username = new UITextBox();
+            LblUsername = new UILabel();
+            LblLogin = new UILabel();
+            LblInterval = new UILabel();
+            LblOptions = new UILabel();
+            IsSaveOnlyHasPhone = new UICheckBox();
+            FilterPhoneInitialInfo = new UILabel();
+            FilterPhoneInitial = new UITextBox();
+            LblPhoneFormat = new UILabel();
+            LblFilterPhoneInitial = new UILabel();
+            PhoneFormat = new UIComboBox();
+            pnlBtm.SuspendLayout();
+            Tab1.SuspendLayout();
+            TabOptions.SuspendLayout();
+            TabFilters.SuspendLayout();
+            SuspendLayout();
+
+            pnlBtm.Controls.Add(BtnReset);
+
+            Tab1.Controls.Add(TabOptions);
+            Tab1.Controls.Add(TabFilters);
+            Tab1.Dock = DockStyle.Fill;
+            Tab1.Name = "Tab1";
+            Tab1.SelectedIndex = 0;
+
+            TabOptions.Controls.AddRange(new Control[] {
+                LblLogin, LblUsername, Username, LblPassword, Password, LblOptions, IsSaveOnlyHasPhone,
+                LblPhoneFormat, PhoneFormat, LblFilterPhoneInitial, FilterPhoneInitial, FilterPhoneInitialInfo,
+                LblInterval, LblIntervalList, IntervalListMin, uiLabel11, IntervalListMax, LblSecond1,
+                LblIntervalNextPage, IntervalNextPageMin, uiLabel7, IntervalNextPageMax, LblSecond2,
+                LblIntervalDetail, IntervalDetailMin, uiLabel1, IntervalDetailMax, LblSecond3 });
+            TabOptions.Location = new Point(0, 40);
+            TabOptions.Name = "TabOptions";
+            TabOptions.Size = new Size(728, 416);
+            TabOptions.TabIndex = 0;
+
+            LblOptions.Font = new Font("微软雅黑", 12F, FontStyle.Bold);
+            LblOptions.Location = new Point(450, 25);
+            LblOptions.Name = "LblOptions";
+            LblOptions.Size = new Size(250, 23);
+            LblOptions.TextAlign = ContentAlignment.MiddleLeft;
+
+            IsSaveOnlyHasPhone.Font = new Font("微软雅黑", 12F);
+            IsSaveOnlyHasPhone.Location = new Point(450, 53);
+            IsSaveOnlyHasPhone.Name = "IsSaveOnlyHasPhone";
+            IsSaveOnlyHasPhone.Size = new Size(260, 29);
+            IsSaveOnlyHasPhone.CheckedChanged += IsSaveOnlyHasPhone_CheckedChanged;
+
+            FilterPhoneInitial.Font = new Font("微软雅黑", 12F);
+            FilterPhoneInitial.Location = new Point(191, 175);
+            FilterPhoneInitial.Name = "FilterPhoneInitial";
+            FilterPhoneInitial.Size = new Size(204, 29);
+            FilterPhoneInitial.TextChanged += FilterPhoneInitial_TextChanged;
+
+            FilterPhoneInitialInfo.Font = new Font("微软雅黑", 10.5F);
+            FilterPhoneInitialInfo.Location = new Point(400, 178);
+            FilterPhoneInitialInfo.Name = "FilterPhoneInitialInfo";
+            FilterPhoneInitialInfo.Size = new Size(310, 23);
+            FilterPhoneInitialInfo.TextAlign = ContentAlignment.MiddleLeft;
+
+            LblPhoneFormat.Font = new Font("微软雅黑", 12F);
+            LblPhoneFormat.Location = new Point(28, 146);
+            PhoneFormat.Items.AddRange(App.PhoneFormats);
+
+            InitializePasswordAndPhoneFormat();
+            InitializeLoginAndDetailInterval();
+            InitializeIntervals();
+            InitializeFiltersAndForm();
         }
     }
 }
